@@ -1,0 +1,12 @@
+using Logger = BepInEx.Logging.Logger;
+using Sort;
+
+namespace Sort
+{
+    public static class MyPluginInfo
+    {
+        public const string PLUGIN_GUID = "Sort";
+        public const string PLUGIN_NAME = "Sort";
+        public const string PLUGIN_VERSION = "1.0.0";
+    }
+}
