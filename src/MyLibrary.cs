@@ -1,6 +1,3 @@
-using Logger = BepInEx.Logging.Logger;
-using Sort;
-
 namespace Sort
 {
     public static class MyPluginInfo

@@ -1,6 +1,4 @@
 using BepInEx;
-using BepInEx.Logging;
-using Sort;
 using TMPro;
 using UI;
 using UnityEngine;

@@ -22,10 +22,6 @@ namespace BepInEx
 
 namespace BepInEx.Logging
 {
-    public static class Logger
-    {
-    }
-
     public class ManualLogSource(string sourceName)
     {
         public void LogInfo(object data) => Console.WriteLine($"[Info:{sourceName}] {data}");
